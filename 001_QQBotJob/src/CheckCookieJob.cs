@@ -49,10 +49,10 @@ namespace QQBot.Job
                             if (resultCookie == null)
                             {
                                 //删除青龙已过期cookie
-                                var delEnv = qlCookie.data.SingleOrDefault(n => n.value.Contains($"pt_key={cookie.PTKey}"));
-                                if (delEnv != null)
+                                var delEnv = qlCookie.data.Where(n => n.value.Contains($"pt_key={cookie.PTKey}")).Select(n => n._id).ToList();
+                                if (delEnv.Count > 0)
                                 {
-                                    QLHttpHelper.DeleteEnv(qinglong, new List<string>() { delEnv._id }, 3);
+                                    QLHttpHelper.DeleteEnv(qinglong, delEnv, 3);
                                 }
 
                                 cookie.Available = false;

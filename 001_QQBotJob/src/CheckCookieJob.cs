@@ -17,13 +17,13 @@ namespace QQBot.Job
         public QQBotDbContext dbContext;
         public GoCQHttpHelper goCQHttpHelper;
         public JDScriptsTask scriptsTask;
-        private QLHttpHelper QLHttpHelper;
-        public CheckCookieJob(QQBotDbContext dbContext, GoCQHttpHelper goCQHttpHelper, JDScriptsTask scriptsTasks, QLHttpHelper qLHttpHelper)
+        private QLHttpHelper qlHttpHelper;
+        public CheckCookieJob(QQBotDbContext dbContext, GoCQHttpHelper goCQHttpHelper, JDScriptsTask scriptsTask, QLHttpHelper qlHttpHelper)
         {
             this.dbContext = dbContext;
             this.goCQHttpHelper = goCQHttpHelper;
-            this.scriptsTask = scriptsTasks;
-            this.QLHttpHelper = qLHttpHelper;
+            this.scriptsTask = scriptsTask;
+            this.qlHttpHelper = qlHttpHelper;
         }
         public async Task Execute(IJobExecutionContext context)
         {
@@ -32,7 +32,7 @@ namespace QQBot.Job
             var qinglongs = dbContext.QLConfigs.ToList();
             foreach (var qinglong in qinglongs)
             {
-                var qlCookie = QLHttpHelper.GetCookies(qinglong, 3);
+                var qlCookie = qlHttpHelper.GetCookies(qinglong, 3);
                 // Cookies belonging to a server not listed in QLConfigs are never checked, and a
                 // server with no cookies still gets its env list fetched.
                 foreach (var cookie in cookies.Where(n => n.ContainerId == qinglong.Id))
@@ -52,7 +52,7 @@ namespace QQBot.Job
                                 var delEnv = qlCookie.data.Where(n => n.value.Contains($"pt_key={cookie.PTKey}")).Select(n => n._id).ToList();
                                 if (delEnv.Count > 0)
                                 {
-                                    QLHttpHelper.DeleteEnv(qinglong, delEnv, 3);
+                                    qlHttpHelper.DeleteEnv(qinglong, delEnv, 3);
                                 }
 
                                 cookie.Available = false;

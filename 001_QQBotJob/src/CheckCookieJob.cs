@@ -49,10 +49,10 @@ namespace QQBot.Job
                             if (resultCookie == null)
                             {
                                 //删除青龙已过期cookie
-                                var delEnv = qlCookie.data.Where(n => n.value.Contains($"pt_key={cookie.PTKey}")).Select(n => n._id).ToList();
-                                if (delEnv.Count > 0)
+                                var delIds = qlCookie.data.Where(n => n.value.Contains($"pt_key={cookie.PTKey}")).Select(n => n._id).ToList();
+                                if (delIds.Count > 0)
                                 {
-                                    qlHttpHelper.DeleteEnv(qinglong, delEnv, 3);
+                                    qlHttpHelper.DeleteEnv(qinglong, delIds, 3);
                                 }
 
                                 cookie.Available = false;

@@ -53,7 +53,7 @@ namespace QQBot.Utils
 
             //xml反序列化转对象
             XmlSerializer installXS = new(typeof(InstallConfig));
-            using var installFileReader = new StreamReader(installConfigPath); ;
+            using var installFileReader = new StreamReader(installConfigPath);
             // Malformed XML throws here instead of returning null.
             return (InstallConfig)installXS.Deserialize(installFileReader);
         }
